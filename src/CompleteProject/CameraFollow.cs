@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace CompleteProject
+{
+    public class CameraFollow : MonoBehaviour
+    {
+        public Transform target;            // The position that that camera will be following.
+        private Vector3 offset;              // The initial offset from the target.
+        public float smoothing = 5f;         // The speed with which the camera will be following.
+
+        void Start()
+        {
+            // The offset is captured once, so the camera keeps its starting distance from the
+            // target.
+            offset = transform.position - target.position;
+        }
+
+        void FixedUpdate()
+        {
+            // Create a postion the camera is aiming for based on the offset from the target.
+            Vector3 targetCamPos = target.position + offset;
+
+            // Smoothly interpolate between the camera's current position and it's target position.
+            transform.position = Vector3.Lerp(transform.position, targetCamPos, smoothing * Time.deltaTime);           
+        }
+    }
+}
