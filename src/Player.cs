@@ -118,8 +118,7 @@ public class Player : MonoBehaviour {
             // Turns up to 0.1 radians per frame toward the object, flattened so the player only
             // yaws.
             rotation = Vector3.RotateTowards(transform.forward, dir, 0.1f, 0);
-            rotation.x = 0;
-            rotation.z = 0;
+            rotation.y = 0;
             transform.rotation = Quaternion.LookRotation(rotation);
 
             progressBar.fillAmount = actionTimer / ActionDurations.WOOD_CUT;
@@ -143,8 +142,7 @@ public class Player : MonoBehaviour {
         else if (action == PlayerActions.Mine) {
             Vector3 dir = targetObject.transform.position - transform.position;
             rotation = Vector3.RotateTowards(transform.forward, dir, 0.1f, 0);
-            rotation.x = 0;
-            rotation.z = 0;
+            rotation.y = 0;
             transform.rotation = Quaternion.LookRotation(rotation);
 
             progressBar.fillAmount = actionTimer / ActionDurations.MINE;
@@ -168,8 +166,7 @@ public class Player : MonoBehaviour {
         hunger -= hungerDelta;
         thirst -= thirstDelta;
 
-        // The bar is shown only while cutting wood, even though mining also fills it.
-        progressBar.enabled = action == PlayerActions.WoodCut;
+        progressBar.enabled = action == PlayerActions.WoodCut || action == PlayerActions.Mine;
         Debug.Log(action);
         actionTimer += Time.deltaTime;
     }
