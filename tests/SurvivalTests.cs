@@ -47,23 +47,25 @@ public class SurvivalTests {
         Game.Survival();
         GameObject node = Named(name);
         Transform player = Named("Player").transform;
+        Image progress = Named("Progress").GetComponent<Image>();
         List<float> popped = new List<float>();
         HashSet<Resource> seen = new HashSet<Resource>();
-        Play(click);
+        string log = Play(click);
         for (int frame = 0; frame < 600 && node; frame++) {
-            Play("wait 1");
+            log += Play("wait 1");
             foreach (Resource r in Scene.objects.Select(o => o.GetComponent<Resource>()).Where(r => r != null && seen.Add(r))) {
                 Assert.Equal(type, r.type);
                 popped.Add(Time.time);
+                Assert.Equal(popped.Count < 4, progress.enabled);
+                Assert.Equal(popped.Count / 3f, progress.fillAmount, 1);
             }
-            if (popped.Count == 2)
-                Assert.True(Named("Progress").GetComponent<Image>().enabled);
         }
         Assert.DoesNotContain(node, Scene.objects);
+        Assert.EndsWith("Idle", log.Trim());
         Vector3 toNode = node.transform.position - player.position;
         Assert.True(Vector3.Distance(player.forward, toNode / toNode.magnitude) < 0.01f);
         Assert.False(node.GetComponent<Rigidbody>().isKinematic);
-        Assert.False(Named("Progress").GetComponent<Image>().enabled);
+        Assert.False(progress.enabled);
         Assert.Equal(4, popped.Count);
         for (int i = 1; i < 4; i++)
             Assert.InRange(popped[i] - popped[i - 1], duration / 3 - 0.03f, duration / 3 + 0.03f);
