@@ -44,9 +44,10 @@ public static class Debug {
 
     // Writes to standard output; a message equal to the one just before it is not repeated.
     public static void Log(object message) {
-        if (message?.ToString() != last)
-            Console.WriteLine(message);
-        last = message?.ToString();
+        string line = message?.ToString();
+        if (line != last)
+            Console.WriteLine(line);
+        last = line;
     }
 }
 
