@@ -67,8 +67,6 @@ public class Player : MonoBehaviour {
                 BaseObject b = hit.transform.GetComponent<BaseObject>();
 
                 if(b != null) {
-                    targetObject = b;
-
                     NavMeshHit nav;
                     // Y is zeroed before the NavMesh edge query; the tree or rock itself sits off
                     // the walkable area.
@@ -77,10 +75,10 @@ public class Player : MonoBehaviour {
                     if(!NavMesh.FindClosestEdge(point, out nav, NavMesh.AllAreas))
                     {
                         Debug.Log("no closest point found");
+                        return;
                     }
 
-                    // If no edge is found, nav stays at its default and the player is sent there
-                    // anyway.
+                    targetObject = b;
                     target = nav.position;
                     action = PlayerActions.MovingToTarget;
                     navAgent.destination = nav.position;
