@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Seconds that a whole woodcut or mining takes; the player drops a resource each third of it.
 /// </summary>
