@@ -31,8 +31,7 @@ public class Animal : MonoBehaviour {
         // NavMesh point within 100 units so the agent gets a reachable destination.
         target = transform.position + Random.onUnitSphere * 30;
 
-        float y = terrain.SampleHeight(target);
-        target.y = y;
+        target.y = terrain.SampleHeight(target);
 
         NavMeshHit hit;
         // Area mask 1 limits the search to the first NavMesh area.
@@ -58,8 +57,7 @@ public class Animal : MonoBehaviour {
         if (Vector3.Distance(target, transform.position) < 2) {
             target = transform.position + Random.onUnitSphere * 30;
 
-            float y = terrain.SampleHeight(target);
-            target.y = y;
+            target.y = terrain.SampleHeight(target);
 
             NavMeshHit hit;
             NavMesh.SamplePosition(target, out hit, 100.0f, 1);

@@ -93,9 +93,7 @@ public class PiggiePlayer : MonoBehaviour {
 
         rigidbody.MovePosition(transform.position + translation);
 
-        Quaternion quat = Quaternion.Euler(0f, h * 3.5f, 0f);
-
-        rigidbody.MoveRotation(transform.rotation * quat);
+        rigidbody.MoveRotation(transform.rotation * Quaternion.Euler(0f, h * 3.5f, 0f));
 
         animator.SetBool("IsWalking", v > 0.0001f);
     }

@@ -178,9 +178,8 @@ public class Player : MonoBehaviour {
         RaycastHit hit;
 
         if (Physics.Raycast(ray, out hit, 100.0f, environment)) {
-            Vector3 dir = hit.point - transform.position;
             // Without a raycast hit, direction keeps the prefab's value.
-            arrow.direction = dir;
+            arrow.direction = hit.point - transform.position;
         }
     }
 
