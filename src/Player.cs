@@ -64,9 +64,9 @@ public class Player : MonoBehaviour {
             RaycastHit hit;
 
             if (Physics.Raycast(ray, out hit, 100.0f, environment)) {
-                BaseObject b = hit.transform.GetComponent<BaseObject>();
+                BaseObject clickedObject = hit.transform.GetComponent<BaseObject>();
 
-                if(b != null) {
+                if(clickedObject != null) {
                     NavMeshHit nav;
                     // Y is zeroed before the NavMesh edge query; the tree or rock itself sits off
                     // the walkable area.
@@ -78,7 +78,7 @@ public class Player : MonoBehaviour {
                         return;
                     }
 
-                    targetObject = b;
+                    targetObject = clickedObject;
                     target = nav.position;
                     action = PlayerActions.MovingToTarget;
                     navAgent.destination = nav.position;
