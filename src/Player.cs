@@ -19,7 +19,7 @@ public class Player : MonoBehaviour {
     private Vector3 target;
 
     private BaseObject targetObject;
-    private Vector3 rotation;
+    private Vector3 lookDirection;
 
     private float actionTimer;
     private int actionCycle;
@@ -115,9 +115,9 @@ public class Player : MonoBehaviour {
             Vector3 dir = targetObject.transform.position - transform.position;
             // Turns up to 0.1 radians per frame toward the object, flattened so the player only
             // yaws.
-            rotation = Vector3.RotateTowards(transform.forward, dir, 0.1f, 0);
-            rotation.y = 0;
-            transform.rotation = Quaternion.LookRotation(rotation);
+            lookDirection = Vector3.RotateTowards(transform.forward, dir, 0.1f, 0);
+            lookDirection.y = 0;
+            transform.rotation = Quaternion.LookRotation(lookDirection);
 
             progressBar.fillAmount = actionTimer / ActionDurations.WOOD_CUT;
 
@@ -139,9 +139,9 @@ public class Player : MonoBehaviour {
         }
         else if (action == PlayerActions.Mine) {
             Vector3 dir = targetObject.transform.position - transform.position;
-            rotation = Vector3.RotateTowards(transform.forward, dir, 0.1f, 0);
-            rotation.y = 0;
-            transform.rotation = Quaternion.LookRotation(rotation);
+            lookDirection = Vector3.RotateTowards(transform.forward, dir, 0.1f, 0);
+            lookDirection.y = 0;
+            transform.rotation = Quaternion.LookRotation(lookDirection);
 
             progressBar.fillAmount = actionTimer / ActionDurations.MINE;
 
@@ -197,6 +197,6 @@ public class Player : MonoBehaviour {
     }
 
     public void OnDrawGizmos() {
-        Gizmos.DrawRay(transform.position, rotation);
+        Gizmos.DrawRay(transform.position, lookDirection);
     }
 }
